@@ -38,7 +38,7 @@ internal partial class Module1
 		GCHandle gch = GCHandle.FromIntPtr(h);
 		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
 
-		manageObj.raise_DocumentOpened(doc);
+		manageObj.raise_DocumentOpened((int)doc);
 	}
 
 	internal static unsafe void CallPageTurnedEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, int pageNo)
@@ -100,6 +100,136 @@ internal partial class Module1
 					// that type as its base at the same address.
 					DramevanViewerSDK.PDFPageViewCtrl* mc = (DramevanViewerSDK.PDFPageViewCtrl*)self;
 					return qm(mc, type, data);
+				}
+		}
+
+		return true;
+	}
+
+	/// <summary>
+	/// The mouse and context menu handlers answer as the action handler does: 0 reports false, 1
+	/// reports true, 2 passes the message on to the native view's own handling, any other value
+	/// reports true. The point is the client position, boxed.
+	/// </summary>
+	internal static unsafe bool CallMouseDownEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, JallaRia.DramevanMouseBtnType btnType, int nFlags, System.Drawing.Point point)
+	{
+		JallaRia.PDFPageViewCtrl manageObj;
+		IntPtr h = new IntPtr(self->m_pMgrPtr);
+		GCHandle gch = GCHandle.FromIntPtr(h);
+		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+
+		int nRet = manageObj.raise_MouseDownC(btnType, nFlags, point);
+
+		switch (nRet)
+		{
+			case 0:
+				return false;
+			case 1:
+				return true;
+			case 2:
+				{
+					DramevanViewerSDK.PDFPageViewCtrl* mc = (DramevanViewerSDK.PDFPageViewCtrl*)self;
+					return mc->OnMouseDown(btnType, nFlags, point);
+				}
+		}
+
+		return true;
+	}
+
+	internal static unsafe bool CallMouseUpEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, JallaRia.DramevanMouseBtnType btnType, int nFlags, System.Drawing.Point point)
+	{
+		JallaRia.PDFPageViewCtrl manageObj;
+		IntPtr h = new IntPtr(self->m_pMgrPtr);
+		GCHandle gch = GCHandle.FromIntPtr(h);
+		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+
+		int nRet = manageObj.raise_MouseUpC(btnType, nFlags, point);
+
+		switch (nRet)
+		{
+			case 0:
+				return false;
+			case 1:
+				return true;
+			case 2:
+				{
+					DramevanViewerSDK.PDFPageViewCtrl* mc = (DramevanViewerSDK.PDFPageViewCtrl*)self;
+					return mc->OnMouseUp(btnType, nFlags, point);
+				}
+		}
+
+		return true;
+	}
+
+	internal static unsafe bool CallDoubleClickEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, JallaRia.DramevanMouseBtnType btnType, int nFlags, System.Drawing.Point point)
+	{
+		JallaRia.PDFPageViewCtrl manageObj;
+		IntPtr h = new IntPtr(self->m_pMgrPtr);
+		GCHandle gch = GCHandle.FromIntPtr(h);
+		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+
+		int nRet = manageObj.raise_DoubleClickC(btnType, nFlags, point);
+
+		switch (nRet)
+		{
+			case 0:
+				return false;
+			case 1:
+				return true;
+			case 2:
+				{
+					DramevanViewerSDK.PDFPageViewCtrl* mc = (DramevanViewerSDK.PDFPageViewCtrl*)self;
+					return mc->OnDoubleClick(btnType, nFlags, point);
+				}
+		}
+
+		return true;
+	}
+
+	internal static unsafe bool CallMouseMoveEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, int nFlags, System.Drawing.Point point)
+	{
+		JallaRia.PDFPageViewCtrl manageObj;
+		IntPtr h = new IntPtr(self->m_pMgrPtr);
+		GCHandle gch = GCHandle.FromIntPtr(h);
+		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+
+		int nRet = manageObj.raise_MouseMoveC(nFlags, point);
+
+		switch (nRet)
+		{
+			case 0:
+				return false;
+			case 1:
+				return true;
+			case 2:
+				{
+					DramevanViewerSDK.PDFPageViewCtrl* mc = (DramevanViewerSDK.PDFPageViewCtrl*)self;
+					return mc->OnMouseMove(nFlags, point);
+				}
+		}
+
+		return true;
+	}
+
+	internal static unsafe bool CallContextMenuEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, System.Drawing.Point point)
+	{
+		JallaRia.PDFPageViewCtrl manageObj;
+		IntPtr h = new IntPtr(self->m_pMgrPtr);
+		GCHandle gch = GCHandle.FromIntPtr(h);
+		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+
+		int nRet = manageObj.raise_ContextMenuC(point);
+
+		switch (nRet)
+		{
+			case 0:
+				return false;
+			case 1:
+				return true;
+			case 2:
+				{
+					DramevanViewerSDK.PDFPageViewCtrl* mc = (DramevanViewerSDK.PDFPageViewCtrl*)self;
+					return mc->OnContextMenu(point);
 				}
 		}
 
@@ -206,7 +336,7 @@ internal partial class Module1
 		GCHandle gch = GCHandle.FromIntPtr(h);
 		manageObj = (JallaRia.PDFThumbnailCtrl)gch.Target;
 
-		manageObj.raise_DocumentOpened(doc);
+		manageObj.raise_DocumentOpened((int)doc);
 	}
 
 	internal static unsafe void CallThumbnailPageTurnedEvent(DramevanViewerSDK.PDFThumbnailCtrlNET* self, int pageNo)

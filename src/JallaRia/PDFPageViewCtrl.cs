@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using static DramevanViewerSDK.Exports;
 
 namespace JallaRia
 {
@@ -243,13 +244,13 @@ namespace JallaRia
         public DramevanViewMode ViewMode
         {
 			get { return (DramevanViewMode)PDFPageViewCtrl_GetViewMode(  m_ctrl ); }
-			// Values outside the range from avsvSinglePage to avsvContinuousTwoUp are ignored
+			// Values outside the range from AVM_CUSTOM to AVM_FITHEIGHT are ignored
 			// silently, with no exception, so a bad cast from int leaves the current mode
 			// unchanged.
 			set
 			{
-				if ((int)value >= (int)DramevanViewMode.avsvSinglePage && 
-					(int)value <= (int)DramevanViewMode.avsvContinuousTwoUp)
+				if ((int)value >= (int)DramevanViewMode.AVM_CUSTOM && 
+					(int)value <= (int)DramevanViewMode.AVM_FITHEIGHT)
 					PDFPageViewCtrl_SetViewMode(  m_ctrl, (uint)value, true ); 
 			}
         }
@@ -259,10 +260,10 @@ namespace JallaRia
 			get { return (DramevanPageLayout)PDFPageViewCtrl_GetPageLayout(  m_ctrl ); }
 			set
 			{
-            	// Values outside the range from avslDefault to avslTwoPageRight are dropped
+            	// Values outside the range from APL_SINGLE to APL_TWOUP_CONTINUOUS are dropped
             	// silently.
-            	if ((int)value >= (int)DramevanPageLayout.avslDefault && 
-					(int)value <= (int)DramevanPageLayout.avslTwoPageRight)
+            	if ((int)value >= (int)DramevanPageLayout.APL_SINGLE && 
+					(int)value <= (int)DramevanPageLayout.APL_TWOUP_CONTINUOUS)
                 	PDFPageViewCtrl_SetPageLayout(  m_ctrl, (uint)value );
 			}
         }
@@ -273,11 +274,11 @@ namespace JallaRia
 			get { return (DramevanSelectMode)PDFPageViewCtrl_GetSelectMode(  m_ctrl ); }
 			set
 			{
-				// Two separate ranges of the enum are accepted; any value between avssmButtonField
-				// and avssmUserCircle, or beyond either end, is ignored without error. The custom
+				// Two separate ranges of the enum are accepted; any value between ASM_OBJEDIT
+				// and ASM_INS_STICKYNOTE, or beyond either end, is ignored without error. The custom
 				// operation is always 0 here.
-				if ( (value >= DramevanSelectMode.avssmHand && value <= DramevanSelectMode.avssmButtonField) || 
-					 (value >= DramevanSelectMode.avssmUserCircle && value <= DramevanSelectMode.avssmGsquare)  )
+				if ( (value >= DramevanSelectMode.ASM_NORMAL && value <= DramevanSelectMode.ASM_OBJEDIT) || 
+					 (value >= DramevanSelectMode.ASM_INS_STICKYNOTE && value <= DramevanSelectMode.ASM_INS_SQUIGGLY)  )
 				{
 					PDFPageViewCtrl_SetSelectMode(  m_ctrl, (uint)value, 0 );
 				}
@@ -343,9 +344,9 @@ namespace JallaRia
 
 		public int SelectedObjectCount
 		{
-			// The arguments -1 and avsoAll ask the native side for the count across all pages and
+			// The arguments -1 and OT_UNKNOWN ask the native side for the count across all pages and
 			// all object types.
-			get { return PDFPageViewCtrl_GetSelectedObjectCount( m_ctrl, -1, DramevanObjectType.avsoAll ); }
+			get { return PDFPageViewCtrl_GetSelectedObjectCount( m_ctrl, -1, DramevanObjectType.OT_UNKNOWN ); }
 		}
 
 		#endregion
@@ -434,7 +435,7 @@ namespace JallaRia
 		{
 			// Only bSelect comes from the caller; the remaining arguments are fixed, including -1
 			// for the page.
-			this.PDFPageViewCtrl_SelectAll(m_ctrl, bSelect, true, false, -1);
+			PDFPageViewCtrl_SelectAll(m_ctrl, bSelect, true, false, -1);
 		}
 
 		public void ClearSelect()
@@ -551,7 +552,7 @@ namespace JallaRia
         {
             if ( m_ctrl != null )
             {
-                this.PDFPageViewCtrl_SetFocus(m_ctrl);
+                PDFPageViewCtrl_SetFocus(m_ctrl);
             }
         }
 

@@ -37,6 +37,30 @@ namespace JallaRia
 		}
 
 		/// <summary>
+		/// The native strip is created as a child window of this control, and finds this control
+		/// again through the GCHandle kept in m_pMgrPtr.
+		/// </summary>
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			m_ctrl = PDFThumbnailCtrlNET.Create(Handle.ToPointer());
+			m_ctrl->m_pMgrPtr = GCHandle.ToIntPtr(GCHandle.Alloc(this)).ToPointer();
+			PDFThumbnailCtrl_Resize(this, EventArgs.Empty);
+		}
+
+		protected override void OnHandleDestroyed(EventArgs e)
+		{
+			if(m_ctrl!=null)
+			{
+				m_ctrl->DestroyWindow();
+				GCHandle.FromIntPtr(new IntPtr(m_ctrl->m_pMgrPtr)).Free();
+				Module1.DeleteObject(m_ctrl);
+				m_ctrl=null;
+			}
+			base.OnHandleDestroyed(e);
+		}
+
+		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
 		protected override void Dispose(bool e)
