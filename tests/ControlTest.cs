@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -53,6 +54,16 @@ namespace JallaRia.Tests
 		protected static void Mouse(Control control, string method, int x, int y, MouseButtons button = MouseButtons.Left)
 		{
 			Call(Native(control), method, new MouseEventArgs(button, 1, x, y, 0));
+		}
+
+		// The colours that the native window paints at the points.
+		protected static int[] Pixels(Control control, params Point[] points)
+		{
+			using (Bitmap shot = new Bitmap(control.Width, control.Height))
+			{
+				Native(control).DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+				return points.Select(p => shot.GetPixel(p.X, p.Y).ToArgb()).ToArray();
+			}
 		}
 
 		protected static void Key(Control control, Keys key)

@@ -110,5 +110,82 @@ namespace JallaRia.Tests
 			Application.DoEvents();
 			Assert.Equal(new Rectangle(Point.Empty, view.ClientSize), Native(view).Bounds);
 		}
+
+		[Fact]
+		public void ZoomRatioRaisesZoomOnAChangeAndStepsAlongTheLadder()
+		{
+			PDFPageViewCtrl view = Open(new PDFPageViewCtrl(), Pdf(4));
+			List<float> zooms = new List<float>();
+			view.Zoom += zooms.Add;
+			view.ZoomRatio = 150;
+			view.ZoomRatio = 150;
+			view.ZoomRatio = 5;
+			view.ZoomRatio = 8000;
+			Assert.Equal(150, view.ZoomRatio);
+			Assert.Equal(new[] { 150f }, zooms);
+			Assert.Equal(6400, view.ZoomRatioLimit);
+
+			view.ZoomRatio = 100;
+			Assert.Equal(125, view.GetNextZoomRatio(true));
+			Assert.Equal(75, view.GetNextZoomRatio(false));
+			view.ZoomRatio = 6400;
+			Assert.Equal(6400, view.GetNextZoomRatio(true));
+			view.ZoomRatio = 10;
+			Assert.Equal(10, view.GetNextZoomRatio(false));
+		}
+
+		[Fact]
+		public void FitModesFollowTheWindowAndLayoutsShowThePages()
+		{
+			PDFPageViewCtrl view = Open(new PDFPageViewCtrl(), Pdf(4));
+			view.ViewMode = DramevanViewMode.AVM_FITWIDTH;
+			view.ViewMode = (DramevanViewMode)7;
+			Assert.Equal(DramevanViewMode.AVM_FITWIDTH, view.ViewMode);
+			Assert.Equal((view.ClientSize.Width - 20) * 100f / 612, view.ZoomRatio, 1);
+			m_form.Width = 500;
+			Application.DoEvents();
+			Assert.Equal((view.ClientSize.Width - 20) * 100f / 612, view.ZoomRatio, 1);
+			view.ViewMode = DramevanViewMode.AVM_FITPAGE;
+			Assert.Equal((view.ClientSize.Height - 20) * 100f / 792, view.ZoomRatio, 1);
+
+			m_form.Width = 640;
+			view.ZoomRatio = 50;
+			Assert.Equal(DramevanViewMode.AVM_CUSTOM, view.ViewMode);
+			view.BackgroundColor = Color.Navy;
+			int middle = view.ClientSize.Width / 2, navy = Color.Navy.ToArgb(), white = Color.White.ToArgb();
+			Assert.Equal(new[] { navy, navy, Color.DimGray.ToArgb() }, Pixels(view, new Point(2, 2), new Point(middle + 160, 200), new Point(middle + 155, 200)));
+			view.PageShadow = false;
+			view.PageLayout = DramevanPageLayout.APL_TWOUP;
+			view.PageLayout = (DramevanPageLayout)9;
+			Assert.Equal(DramevanPageLayout.APL_TWOUP, view.PageLayout);
+			Assert.Equal(new[] { white, white }, Pixels(view, new Point(middle - 160, 200), new Point(middle + 160, 200)));
+			view.ShowCoverPageDuringTwoUp = true;
+			Assert.Equal(new[] { white, navy }, Pixels(view, new Point(middle - 100, 200), new Point(middle + 160, 200)));
+			view.PageLayout = DramevanPageLayout.APL_CONTINUOUS;
+			Assert.Equal(new[] { navy, white }, Pixels(view, new Point(middle, 410), new Point(middle, 430)));
+		}
+
+		[Fact]
+		public void ViewHistoryGoesBackAndForward()
+		{
+			PDFPageViewCtrl view = Open(new PDFPageViewCtrl(), Pdf(4));
+			Assert.False(view.CanUndoView);
+			view.GotoPage(3);
+			view.ZoomRatio = 200;
+			view.UndoView();
+			Assert.Equal(new[] { 3f, 100 }, new[] { view.CurrentPageNumber, view.ZoomRatio });
+			view.UndoView();
+			Assert.Equal(new[] { 1f, 100 }, new[] { view.CurrentPageNumber, view.ZoomRatio });
+			Assert.False(view.CanUndoView);
+			view.RedoView();
+			Assert.Equal(new[] { 3f, 100 }, new[] { view.CurrentPageNumber, view.ZoomRatio });
+			Assert.True(view.CanRedoView);
+
+			view.ResetView();
+			Assert.Equal(new[] { 1f, 100 }, new[] { view.CurrentPageNumber, view.ZoomRatio });
+			Assert.False(view.CanRedoView);
+			view.UndoView();
+			Assert.Equal(3, view.CurrentPageNumber);
+		}
 	}
 }
