@@ -66,6 +66,11 @@ namespace JallaRia.Tests
 			}
 		}
 
+		internal static DramevanViewerSDK.Document Doc(int hPDFDocument)
+		{
+			return DramevanViewerSDK.Document.FromHandle(hPDFDocument);
+		}
+
 		protected static void Key(Control control, Keys key)
 		{
 			Call(Native(control), "OnKeyDown", new KeyEventArgs(key));

@@ -187,5 +187,117 @@ namespace JallaRia.Tests
 			view.UndoView();
 			Assert.Equal(3, view.CurrentPageNumber);
 		}
+
+		private void Drag(PDFPageViewCtrl view, int x, int y)
+		{
+			Mouse(view, "OnMouseDown", x, y);
+			Mouse(view, "OnMouseMove", x + 100, y + 80);
+			Mouse(view, "OnMouseUp", x + 100, y + 80);
+		}
+
+		[Fact]
+		public void DragInAnInsertModeAddsAnObjectAndObjEditSelectsIt()
+		{
+			PDFPageViewCtrl view = Open(new PDFPageViewCtrl(), Pdf(new[] { "one", "two", "three" }, 3));
+			Assert.Equal(1, view.GetObjectCount(1));
+			string added = null;
+			view.ObjectAdded += objectId => added = objectId;
+			view.SelectMode = DramevanSelectMode.ASM_INS_RECTANGLE;
+			view.SelectMode = DramevanSelectMode.ASM_CUSTOM1;
+			Assert.Equal(DramevanSelectMode.ASM_INS_RECTANGLE, view.SelectMode);
+			Drag(view, 300, 250);
+
+			Assert.Equal(2, view.GetObjectCount(1));
+			DramevanObject o = Doc(view.GetPDFDocumentHandle()).Pages[0].Objects[1];
+			Assert.Equal(added, o.Id);
+			Assert.Equal(DramevanObjectType.OT_ANT_SQUARE, o.Type);
+			LogicalPoint from = (LogicalPoint)o.Coordinates[0], to = (LogicalPoint)o.Coordinates[1];
+			Assert.Equal(new[] { 1, 1, 100, 80 }, new[] { from.PageNumber, to.PageNumber, to.X - from.X, to.Y - from.Y });
+			Assert.Equal("Arial", o.Property.FontName);
+
+			view.SelectMode = DramevanSelectMode.ASM_OBJEDIT;
+			Mouse(view, "OnMouseDown", 350, 290);
+			Assert.Equal(1, view.SelectedObjectCount);
+			Mouse(view, "OnMouseDown", 500, 400);
+			Assert.Equal(0, view.SelectedObjectCount);
+			view.SelectAll(true);
+			Assert.Equal(2, view.SelectedObjectCount);
+			view.ClearSelect();
+			Assert.Equal(0, view.SelectedObjectCount);
+		}
+
+		[Fact]
+		public void SelectedObjectsAreCutPastedUndoneAndPagesRotated()
+		{
+			PDFPageViewCtrl view = Open(new PDFPageViewCtrl(), Pdf(new[] { "one", "two", "three" }, 3));
+			Assert.False(view.CanCut || view.CanCopy || view.CanDelete || view.CanUndo || view.IsModified);
+			view.Cut();
+			Assert.Equal(1, view.GetObjectCount(1));
+
+			view.SelectAll(true);
+			view.Cut();
+			Assert.Equal(0, view.GetObjectCount(1));
+			Assert.True(view.CanPaste);
+			view.Paste();
+			Assert.Equal(1, view.GetObjectCount(1));
+			view.Undo();
+			Assert.Equal(0, view.GetObjectCount(1));
+			Assert.True(view.IsModified);
+			view.Redo();
+			Assert.Equal(1, view.GetObjectCount(1));
+			view.RotatePages(2, 90);
+			view.RotatePages(2, -180);
+			Assert.Equal(270, view.GetPageRotation(2));
+
+			view.CtrlStyle = (int)DramevanCtrlStyle.AGCS_READONLY;
+			Assert.False(view.CanModifyAnnotation || view.CanModifyPage || view.CanUndo || view.CanPaste);
+			view.SelectAll(true);
+			view.Delete();
+			view.RotatePages(2, 90);
+			view.Undo();
+			Assert.Equal(new[] { 1, 270 }, new[] { view.GetObjectCount(1), view.GetPageRotation(2) });
+		}
+
+		[Fact]
+		public void MouseHandlersAnswerWhetherTheViewActs()
+		{
+			PDFPageViewCtrl view = Open(new PDFPageViewCtrl(), Pdf(1));
+			List<string> raised = new List<string>();
+			int answer = 1;
+			view.MouseDownC += (btnType, nFlags, point) => { raised.Add("down " + btnType + " " + nFlags + " " + point); return answer; };
+			view.MouseMoveC += (nFlags, point) => { raised.Add("move"); return 2; };
+			view.MouseUpC += (btnType, nFlags, point) => { raised.Add("up"); return 2; };
+			view.DoubleClickC += (btnType, nFlags, point) => { raised.Add("double"); return 2; };
+			view.ContextMenuC += point => { raised.Add("menu " + point); return 0; };
+			view.SelectMode = DramevanSelectMode.ASM_INS_OVAL;
+			Drag(view, 300, 250);
+			Assert.Equal(0, view.GetObjectCount(1));
+			answer = 2;
+			Drag(view, 300, 250);
+			Assert.Equal(1, view.GetObjectCount(1));
+
+			Mouse(view, "OnMouseDoubleClick", 300, 250);
+			Mouse(view, "OnMouseUp", 20, 30, MouseButtons.Right);
+			Assert.Equal(new[] { "down AMBT_LBUTTON 1 {X=300,Y=250}", "move", "up", "down AMBT_LBUTTON 1 {X=300,Y=250}", "move", "up", "double", "up", "menu {X=20,Y=30}" }, raised);
+		}
+
+		[Fact]
+		public void ClickOnALinkRaisesDoActionAndByDefaultTurnsThePage()
+		{
+			PDFPageViewCtrl view = Open(new PDFPageViewCtrl(), Pdf(new[] { "one", "two", "three" }, 3));
+			string action = null;
+			PDFPageViewCtrl.DoActionEventHandler handler = (actionType, data) => { action = actionType + " " + data; return 0; };
+			view.DoAction += handler;
+			Mouse(view, "OnMouseDown", 150, 150);
+			Mouse(view, "OnMouseUp", 150, 150);
+			Assert.Equal("AGAT_GOTO 3", action);
+			Assert.Equal(1, view.CurrentPageNumber);
+
+			view.DoAction -= handler;
+			Mouse(view, "OnMouseUp", 500, 400);
+			Assert.Equal(1, view.CurrentPageNumber);
+			Mouse(view, "OnMouseUp", 150, 150);
+			Assert.Equal(3, view.CurrentPageNumber);
+		}
 	}
 }
