@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -83,6 +84,73 @@ namespace JallaRia.Tests
 			strip.Width = 120;
 			Application.DoEvents();
 			Assert.Equal(new Rectangle(Point.Empty, strip.ClientSize), Native(strip).Bounds);
+		}
+
+		private static string Texts(PDFThumbnailCtrl strip)
+		{
+			return string.Join(" ", Doc(strip.GetPDFDocumentHandle()).Pages.Select(p => p.Text));
+		}
+
+		[Fact]
+		public void SelectedPagesAreMovedCopiedAndRotated()
+		{
+			PDFThumbnailCtrl strip = Open(new PDFThumbnailCtrl(), Pdf(new[] { "one", "two", "three", "four" }), DockStyle.Left);
+			PDFPageViewCtrl view = Show(new PDFPageViewCtrl());
+			view.AttachPDFDocument(strip.GetPDFDocumentHandle());
+			strip.MovePages(0);
+			strip.SelectPage(4, true);
+			strip.MovePages(5);
+			strip.MovePages(-1);
+			strip.MovePages(0);
+			Assert.Equal("four one two three", Texts(strip));
+
+			strip.SelectAll(false);
+			strip.SelectPage(2, true);
+			strip.CopyPages(4);
+			Assert.Equal("four one two three one", Texts(strip));
+			Assert.Equal(5, view.PageCount);
+
+			strip.SelectAll(false);
+			strip.GotoPage(3);
+			strip.RotatePages(90);
+			Assert.Equal(1, strip.SelectedPageCount);
+			Assert.Equal(90, strip.GetPageRotation(3));
+			Assert.Equal(90, view.GetPageRotation(3));
+		}
+
+		[Fact]
+		public void SelectedPagesAreCutPastedDeletedAndRestored()
+		{
+			PDFThumbnailCtrl strip = Open(new PDFThumbnailCtrl(), Pdf(4));
+			Assert.False(strip.CanCut || strip.CanCopy || strip.CanDelete || strip.CanUndo || strip.IsModified);
+			strip.SelectPage(2, true);
+			strip.SelectPage(3, true);
+			strip.Delete();
+			Assert.Equal("page1 page4", Texts(strip));
+			Assert.True(strip.IsModified);
+			strip.Undo();
+			Assert.Equal("page1 page2 page3 page4", Texts(strip));
+			strip.Redo();
+			strip.Undo();
+			Assert.False(strip.CanUndo);
+
+			strip.SelectAll(true);
+			Assert.False(strip.CanDelete);
+			strip.Delete();
+			strip.SelectAll(false);
+			strip.SelectPage(1, true);
+			strip.Cut();
+			Assert.True(strip.CanPaste);
+			strip.GotoPage(2);
+			strip.Paste();
+			Assert.Equal("page2 page3 page1 page4", Texts(strip));
+
+			strip.CtrlStyle = (int)DramevanCtrlStyle.AGCS_READONLY;
+			Assert.False(strip.CanModifyPage || strip.CanUndo || strip.CanPaste || strip.CanCut);
+			strip.SelectPage(1, true);
+			strip.Delete();
+			strip.Undo();
+			Assert.Equal(4, strip.PageCount);
 		}
 	}
 }
