@@ -101,6 +101,9 @@ namespace JallaRia.Tests
 			timer.Start();
 		}
 
+		// A one-page PDF with user password "u" and owner password "o" that withholds printing.
+		protected static readonly string Secret = Path.Combine(Path.GetDirectoryName(typeof(ControlTest).Assembly.Location), "secret.pdf");
+
 		// Writes a PDF of US Letter pages, each showing its text; page 1 may link to a page.
 		protected static string Pdf(string[] texts, int linkTo = 0)
 		{

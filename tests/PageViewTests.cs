@@ -299,5 +299,80 @@ namespace JallaRia.Tests
 			Mouse(view, "OnMouseUp", 150, 150);
 			Assert.Equal(3, view.CurrentPageNumber);
 		}
+
+		[Fact]
+		public void DialogsChangeTheDefaultsOfTheCurrentModeOrTheSelectedObjects()
+		{
+			PDFPageViewCtrl view = Open(new PDFPageViewCtrl(), Pdf(1));
+			List<DramevanSelectMode> changed = new List<DramevanSelectMode>();
+			view.DefaultObjectPropertyChanged += changed.Add;
+			view.SelectMode = DramevanSelectMode.ASM_INS_OVAL;
+			Assert.False(view.CanModifyFontStyle);
+			Answer("");
+			view.ShowObjectPropertyDialog();
+			view.SelectMode = DramevanSelectMode.ASM_INS_TEXTBOX;
+			Assert.True(view.CanModifyFontStyle);
+			Answer("");
+			view.ShowFontStyleDialog();
+			Assert.Equal("ASM_INS_OVAL ASM_INS_TEXTBOX", string.Join(" ", changed));
+
+			Drag(view, 300, 250);
+			view.SelectAll(true);
+			view.SelectMode = DramevanSelectMode.ASM_OBJEDIT;
+			Assert.True(view.CanModifyFontStyle);
+			Answer("");
+			view.ShowObjectPropertyDialog();
+			Assert.Equal(2, changed.Count);
+			view.Undo();
+			Assert.True(view.CanUndo);
+			Answer("");
+			view.ShowDocumentPropertyDialog();
+		}
+
+		[Fact]
+		public void SearchGoesToThePagesHoldingTheTextAndWrapsRound()
+		{
+			PDFPageViewCtrl view = Open(new PDFPageViewCtrl(), Pdf(new[] { "pear", "apple", "an apple" }));
+			Answer("apple");
+			view.SearchNext();
+			Assert.Equal(2, view.CurrentPageNumber);
+			Assert.True(view.IsSearched);
+			view.SearchNext();
+			Assert.False(view.IsSearchedAll);
+			view.SearchNext();
+			Assert.Equal(2, view.CurrentPageNumber);
+			Assert.True(view.IsSearchedAll);
+			view.SearchPrevious();
+			Assert.Equal(3, view.CurrentPageNumber);
+
+			Answer("plum");
+			Key(view, Keys.Control | Keys.F);
+			Assert.Equal(3, view.CurrentPageNumber);
+			Assert.False(view.IsSearched);
+			Assert.True(view.IsSearchedAll);
+		}
+
+		[Fact]
+		public void ProtectedPdfOpensWithItsPasswordAndTellsItsPermissions()
+		{
+			PDFPageViewCtrl view = Show(new PDFPageViewCtrl());
+			Drop(view, Pdf(1));
+			Assert.False(view.HasUserPassword || view.HasOwnerPassword || view.IsLockedByOwnerPassword);
+			Assert.True(view.CanPrint);
+
+			Answer("wrong", "u");
+			Drop(view, Secret);
+			Assert.True(view.HasUserPassword && view.HasOwnerPassword && view.IsLockedByOwnerPassword);
+			Assert.False(view.CanPrint);
+			Assert.Equal(-2056, view.SecurityPermissionFlag);
+			view.SecurityPermissionFlag = -4;
+			Assert.True(view.CanPrint);
+			Assert.False(view.IsLockedByOwnerPassword);
+
+			PDFPageViewCtrl other = Show(new PDFPageViewCtrl(), DockStyle.Right);
+			other.CtrlStyle = (int)(DramevanCtrlStyle.AGCS_HIDEPASSWORDDLG | DramevanCtrlStyle.AGCS_HIDEERRDLG);
+			Drop(other, Secret);
+			Assert.False(other.IsOpen);
+		}
 	}
 }

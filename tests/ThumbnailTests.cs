@@ -152,5 +152,19 @@ namespace JallaRia.Tests
 			strip.Undo();
 			Assert.Equal(4, strip.PageCount);
 		}
+
+		[Fact]
+		public void ProtectedPdfTellsItsPermissions()
+		{
+			PDFThumbnailCtrl strip = Show(new PDFThumbnailCtrl());
+			Answer("u");
+			Drop(strip, Secret);
+			Assert.True(strip.HasUserPassword && strip.HasOwnerPassword && strip.IsLockedByOwnerPassword);
+			Assert.Equal(-2056, strip.SecurityPermissionFlag);
+			strip.SecurityPermissionFlag = -4;
+			Assert.False(strip.IsLockedByOwnerPassword);
+			strip.SecurityPermissionFlag = -1024 - 4;
+			Assert.False(strip.CanModifyPage);
+		}
 	}
 }

@@ -103,14 +103,14 @@ namespace DramevanViewerSDK
 		// failed unless AGCS_HIDEERRDLG. Returns null when nothing opened.
 		public static Document Open(string path, int style, IWin32Window owner)
 		{
-			ParsingOptions options = new ParsingOptions();
+			string password = null;
 			while (true)
 			{
 				try
 				{
-					using (PdfDocument pdf = PdfDocument.Open(path, options))
+					using (PdfDocument pdf = PdfDocument.Open(path, password == null ? new ParsingOptions() : new ParsingOptions { Password = password }))
 					{
-						Document d = new Document { Path = path, UserPassword = options.Password != null, Encrypted = pdf.IsEncrypted };
+						Document d = new Document { Path = path, UserPassword = password != null, Encrypted = pdf.IsEncrypted };
 						IndirectReferenceToken encrypt = pdf.Structure.Trailer.EncryptionToken as IndirectReferenceToken;
 						NumericToken p;
 						if (encrypt != null && ((DictionaryToken)pdf.Structure.GetObject(encrypt.Data).Data).TryGet(NameToken.P, out p))
@@ -123,7 +123,7 @@ namespace DramevanViewerSDK
 					}
 				}
 				catch (PdfDocumentEncryptedException) when ((style & (int)DramevanCtrlStyle.AGCS_HIDEPASSWORDDLG) == 0 &&
-					(options.Password = DocView.Prompt(owner, "Password", true)) != null)
+					(password = DocView.Prompt(owner, "Password", true)) != null)
 				{
 				}
 				catch (Exception e)
