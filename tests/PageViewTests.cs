@@ -224,6 +224,10 @@ namespace JallaRia.Tests
 			Assert.Equal(2, view.SelectedObjectCount);
 			view.ClearSelect();
 			Assert.Equal(0, view.SelectedObjectCount);
+
+			Assert.Equal(Color.Red.ToArgb(), Pixels(view, new Point(300, 290))[0]);
+			view.CtrlStyle = (int)DramevanCtrlStyle.AGCS_HIDEOBJECTS;
+			Assert.Equal(Color.White.ToArgb(), Pixels(view, new Point(300, 290))[0]);
 		}
 
 		[Fact]
