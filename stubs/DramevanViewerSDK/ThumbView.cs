@@ -88,6 +88,7 @@ namespace DramevanViewerSDK
 		public ThumbView()
 		{
 			AutoScroll = true;
+			BackColor = Color.Silver;
 		}
 
 		private PDFThumbnailCtrlNET* Native { get { return (PDFThumbnailCtrlNET*)Self; } }
