@@ -114,7 +114,7 @@ namespace DramevanViewerSDK
 		public static uint PDFPageViewCtrl_GetBackgroundColor(PDFPageViewCtrlNET* c) { return V(c).BackgroundColor; }
 		public static void PDFPageViewCtrl_SetBackgroundColor(PDFPageViewCtrlNET* c, uint color) { V(c).BackgroundColor = color; }
 		public static int PDFPageViewCtrl_GetSelectMode(PDFPageViewCtrlNET* c) { return V(c).SelectMode; }
-		public static void PDFPageViewCtrl_SetSelectMode(PDFPageViewCtrlNET* c, uint mode, int customOperation) { V(c).SelectMode = (int)mode; V(c).CustomOperation = customOperation; }
+		public static void PDFPageViewCtrl_SetSelectMode(PDFPageViewCtrlNET* c, uint mode, int customOperation) { V(c).SelectMode = (int)mode; }
 		public static float PDFPageViewCtrl_GetZoomRatio(PDFPageViewCtrlNET* c) { return V(c).Zoom; }
 		public static void PDFPageViewCtrl_SetZoomRatio(PDFPageViewCtrlNET* c, float ratio, bool bRedraw, int x, int y) { V(c).SetZoom(ratio); }
 		public static float PDFPageViewCtrl_GetZoomRatioLimit(PDFPageViewCtrlNET* c) { return 6400; }
@@ -162,7 +162,6 @@ namespace DramevanViewerSDK
 		public bool Cover;
 		public bool Shadow = true;
 		public int SelectMode;
-		public int CustomOperation;
 		public bool Searched;
 		private int m_searched;
 		private string m_find;
