@@ -32,13 +32,8 @@ namespace JallaRia.Tests
 			Assert.Equal(50, strip.ThumbnailSize);
 			strip.BackgroundColor = Color.Navy;
 			Assert.Equal(Color.Navy.ToArgb(), strip.BackgroundColor.ToArgb());
-			using (Bitmap shot = new Bitmap(strip.Width, strip.Height))
-			{
-				Native(strip).DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
-				Assert.Equal(Color.Navy.ToArgb(), shot.GetPixel(2, 2).ToArgb());
-				Assert.Equal(Color.White.ToArgb(), shot.GetPixel(strip.Width / 2, 8 + 2 * 74 + 10).ToArgb());
-				Assert.Equal(Color.Navy.ToArgb(), shot.GetPixel(strip.Width / 2, 8 + 3 * 74 + 10).ToArgb());
-			}
+			int navy = Color.Navy.ToArgb();
+			Assert.Equal(new[] { navy, Color.White.ToArgb(), navy }, Pixels(strip, new Point(2, 2), new Point(strip.Width / 2, 8 + 2 * 74 + 10), new Point(strip.Width / 2, 8 + 3 * 74 + 10)));
 
 			strip.CloseDocument();
 			Assert.False(strip.IsOpen);

@@ -326,8 +326,9 @@ namespace DramevanViewerSDK
 				int width = -10, height = 0;
 				for (int i = first; i <= last; i++)
 				{
-					width += Size.Ceiling(SheetSize(i, Zoom)).Width + 10;
-					height = Math.Max(height, Size.Ceiling(SheetSize(i, Zoom)).Height);
+					Size size = Size.Ceiling(SheetSize(i, Zoom));
+					width += size.Width + 10;
+					height = Math.Max(height, size.Height);
 				}
 				int x = Math.Max(10, (ClientSize.Width - width) / 2);
 				for (int i = first; i <= last; i++)
