@@ -4,12 +4,12 @@ using System.Runtime.InteropServices;
 internal partial class Module1
 {
 	/// <summary>
-	/// Native start-up hook: hands the application object to ma as a CWinApp, so the app type must
-	/// stay derived from CWinApp.
+	/// Native start-up hook: hands the application object to CWinApp's InitApplication, so the app
+	/// type must stay derived from CWinApp.
 	/// </summary>
 	internal static unsafe void InitApplication(CJallaRiaApp* _app)
 	{
-		ma((CWinApp*)_app);
+		InitApplication((CWinApp*)_app);
 	}
 
 	internal static unsafe void Dump(CObject* _object, CDumpContext* dc)
@@ -77,7 +77,7 @@ internal partial class Module1
 
 	/// <summary>
 	/// The managed handler answers 0 to report false to the viewer, 1 to report true, and 2 to pass
-	/// the action on to qm. Any other value is reported as true.
+	/// the action on to the native view's OnUserAction. Any other value is reported as true.
 	/// </summary>
 	internal static unsafe bool CallUserAction(DramevanViewerSDK.PDFPageViewCtrlNET* self, DramevanViewerSDK.DramevanActionType type, char* data)
 	{
@@ -99,7 +99,7 @@ internal partial class Module1
 					// self is cast to the native PDFPageViewCtrl, so PDFPageViewCtrlNET must keep
 					// that type as its base at the same address.
 					DramevanViewerSDK.PDFPageViewCtrl* mc = (DramevanViewerSDK.PDFPageViewCtrl*)self;
-					return qm(mc, type, data);
+					return OnUserAction(mc, type, data);
 				}
 		}
 
@@ -260,19 +260,19 @@ internal partial class Module1
 
 		for (int i = 0; i < len; i++)
 		{
-			// Each element is turned into a null-terminated string through uu; this relies on
-			// m_pData holding m_nSize contiguous elements.
-			stringArray[i] = new String(uu((ATL.av*)(files->m_pData + i)));
+			// Each element is turned into a null-terminated string through GetString; this relies
+			// on m_pData holding m_nSize contiguous elements.
+			stringArray[i] = new String(GetString((ATL.CSimpleStringT*)(files->m_pData + i)));
 		}
 
 		int nRet = manageObj.raise_DragDropFiles(stringArray);
 
-		// Any nonzero answer hands the original native list to ql; zero means the managed side
-		// consumed the drop.
+		// Any nonzero answer hands the original native list to the native view's OnDragDropFiles;
+		// zero means the managed side consumed the drop.
 		if ( nRet != 0 )
 		{
 			DramevanViewerSDK.PDFPageViewCtrl* mc = (DramevanViewerSDK.PDFPageViewCtrl*)self;
-			ql(mc, files);
+			OnDragDropFiles(mc, files);
 		}
 	}
 
@@ -319,11 +319,11 @@ internal partial class Module1
 	/// Returns the index the new element takes, which is the size before insertion; for an array of
 	/// 3 the element lands at index 3 and 3 is returned.
 	/// </summary>
-	internal static unsafe int AddElement(CStringArray* stringArray, ATL.ad* newElement)
+	internal static unsafe int AddElement(CStringArray* stringArray, ATL.CStringT* newElement)
 	{
 		int nCurSize = stringArray->m_nSize;
 
-		qx(stringArray, nCurSize, newElement);
+		SetAtGrow(stringArray, nCurSize, newElement);
 
 		return nCurSize;
 	}
@@ -361,16 +361,17 @@ internal partial class Module1
 
 		for (int i = 0; i < len; i++)
 		{
-			stringArray[i] = new String(uu((ATL.av*)(files->m_pData + i)));
+			stringArray[i] = new String(GetString((ATL.CSimpleStringT*)(files->m_pData + i)));
 		}
 
 		int nRet = manageObj.raise_DragDropFiles(stringArray);
 
-		// A nonzero result passes the files back to vo for default native handling.
+		// A nonzero result passes the files back to the native strip's OnDragDropFiles for default
+		// native handling.
 		if ( nRet != 0 )
 		{
 			DramevanViewerSDK.PDFThumbnailCtrl* mc = (DramevanViewerSDK.PDFThumbnailCtrl*)self;
-			vo(mc, files);
+			OnDragDropFiles(mc, files);
 		}
 	}
 }

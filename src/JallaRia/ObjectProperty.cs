@@ -87,13 +87,13 @@ namespace JallaRia
             LineCap1 = (DramevanLineCapType)uop->m_nLineCap1;
             LineCap2 = (DramevanLineCapType)uop->m_nLineCap2;
 
-            FontName = new String(Module1.uu(&uop->m_szFontName));
+            FontName = new String(Module1.GetString(&uop->m_szFontName));
 
             FontStyle = uop->m_nFontStyle;
             FontSize = uop->m_nFontSize;
             FontColor = uop->m_nFontColor;
 
-            Text = new String(Module1.uu(&uop->m_szText));
+            Text = new String(Module1.GetString(&uop->m_szText));
 
             ExStyle = uop->m_nExStyle;
         }

@@ -122,7 +122,7 @@ namespace DramevanViewerSDK
 
 		protected abstract void Opened(int hDocument);
 
-		// The default handling of dropped files (ql, vo): the first file is opened.
+		// The default handling of dropped files (OnDragDropFiles): the first file is opened.
 		public void Open(CStringArray* files)
 		{
 			if (files->m_nSize == 0)
@@ -148,7 +148,7 @@ namespace DramevanViewerSDK
 			*array = new CStringArray();
 			foreach (string file in files)
 			{
-				ATL.ad s;
+				ATL.CStringT s;
 				s.m_pszData = (char*)Marshal.StringToHGlobalUni(file);
 				Module1.AddElement(array, &s);
 			}
@@ -211,17 +211,17 @@ namespace DramevanViewerSDK
 internal partial class Module1
 {
 	// The native base classes' default handling of an action and of dropped files.
-	internal static unsafe bool qm(DramevanViewerSDK.PDFPageViewCtrl* mc, DramevanViewerSDK.DramevanActionType type, char* data)
+	internal static unsafe bool OnUserAction(DramevanViewerSDK.PDFPageViewCtrl* mc, DramevanViewerSDK.DramevanActionType type, char* data)
 	{
 		return mc->View.Act(type, new string(data));
 	}
 
-	internal static unsafe void ql(DramevanViewerSDK.PDFPageViewCtrl* mc, CStringArray* files)
+	internal static unsafe void OnDragDropFiles(DramevanViewerSDK.PDFPageViewCtrl* mc, CStringArray* files)
 	{
 		mc->View.Open(files);
 	}
 
-	internal static unsafe void vo(DramevanViewerSDK.PDFThumbnailCtrl* mc, CStringArray* files)
+	internal static unsafe void OnDragDropFiles(DramevanViewerSDK.PDFThumbnailCtrl* mc, CStringArray* files)
 	{
 		((DramevanViewerSDK.DocView)Control.FromHandle(new IntPtr(mc->m_hWnd))).Open(files);
 	}

@@ -18,18 +18,18 @@ internal unsafe struct CWnd
 
 internal unsafe struct CStringArray
 {
-	public ATL.ad* m_pData;
+	public ATL.CStringT* m_pData;
 	public int m_nSize;
 }
 
 namespace ATL
 {
-	public unsafe struct av
+	public unsafe struct CSimpleStringT
 	{
 		public char* m_pszData;
 	}
 
-	public unsafe struct ad
+	public unsafe struct CStringT
 	{
 		public char* m_pszData;
 	}
@@ -38,7 +38,7 @@ namespace ATL
 internal partial class Module1
 {
 	// CWinApp::InitApplication: MFC has nothing left to set up here.
-	internal static unsafe int ma(CWinApp* app)
+	internal static unsafe int InitApplication(CWinApp* app)
 	{
 		return 1;
 	}
@@ -48,21 +48,21 @@ internal partial class Module1
 		Marshal.FreeHGlobal(new IntPtr(p));
 	}
 
-	internal static unsafe char* uu(ATL.av* s)
+	internal static unsafe char* GetString(ATL.CSimpleStringT* s)
 	{
 		return s->m_pszData;
 	}
 
 	// CStringArray::SetAtGrow
-	internal static unsafe void qx(CStringArray* array, int index, ATL.ad* newElement)
+	internal static unsafe void SetAtGrow(CStringArray* array, int index, ATL.CStringT* newElement)
 	{
 		if (index >= array->m_nSize)
 		{
-			uint size = (uint)((index + 1) * sizeof(ATL.ad));
-			ATL.ad* data = (ATL.ad*)Marshal.AllocHGlobal((int)size);
+			uint size = (uint)((index + 1) * sizeof(ATL.CStringT));
+			ATL.CStringT* data = (ATL.CStringT*)Marshal.AllocHGlobal((int)size);
 			for (int i = 0; i <= index; i++)
 				data[i].m_pszData = null;
-			Memcpy(data, size, array->m_pData, (uint)(array->m_nSize * sizeof(ATL.ad)));
+			Memcpy(data, size, array->m_pData, (uint)(array->m_nSize * sizeof(ATL.CStringT)));
 			Marshal.FreeHGlobal(new IntPtr(array->m_pData));
 			array->m_pData = data;
 			array->m_nSize = index + 1;

@@ -29,11 +29,11 @@ namespace DramevanViewerSDK
 		public float m_fOpacity;
 		public int m_nLineCap1;
 		public int m_nLineCap2;
-		public ATL.av m_szFontName;
+		public ATL.CSimpleStringT m_szFontName;
 		public int m_nFontStyle;
 		public int m_nFontSize;
 		public int m_nFontColor;
-		public ATL.av m_szText;
+		public ATL.CSimpleStringT m_szText;
 		public int m_nExStyle;
 	}
 
