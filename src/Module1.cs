@@ -29,7 +29,7 @@ internal partial class Module1
 		delete(p);
 	}
 
-	internal static unsafe void CallDocumentOpendedEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, DramevanViewerSDK.PDFCtrlDocument* doc)
+	internal static unsafe void CallDocumentOpenedEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, DramevanViewerSDK.PDFCtrlDocument* doc)
 	{
 		JallaRia.PDFPageViewCtrl manageObj;
 		// m_pMgrPtr must hold a GCHandle made with GCHandle.ToIntPtr for a PDFPageViewCtrl; if the

@@ -206,7 +206,7 @@ namespace DramevanViewerSDK
 
 		protected override void Opened(int hDocument)
 		{
-			Module1.CallDocumentOpendedEvent(Native, (PDFCtrlDocument*)hDocument);
+			Module1.CallDocumentOpenedEvent(Native, (PDFCtrlDocument*)hDocument);
 		}
 
 		protected override void Dropped(CStringArray* files)
