@@ -31,48 +31,34 @@ internal partial class Module1
 
 	internal static unsafe void CallDocumentOpenedEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, DramevanViewerSDK.PDFCtrlDocument* doc)
 	{
-		JallaRia.PDFPageViewCtrl manageObj;
 		// m_pMgrPtr must hold a GCHandle made with GCHandle.ToIntPtr for a PDFPageViewCtrl; if the
 		// handle has been freed or points to another type, FromIntPtr or the cast throws.
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+		JallaRia.PDFPageViewCtrl manageObj = (JallaRia.PDFPageViewCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		manageObj.raise_DocumentOpened((int)doc);
 	}
 
 	internal static unsafe void CallPageTurnedEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, int pageNo)
 	{
-		JallaRia.PDFPageViewCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+		JallaRia.PDFPageViewCtrl manageObj = (JallaRia.PDFPageViewCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		manageObj.raise_PageTurned(pageNo);
 	}
 
 	internal static unsafe void CallZoomEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, float ratio)
 	{
-		JallaRia.PDFPageViewCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+		JallaRia.PDFPageViewCtrl manageObj = (JallaRia.PDFPageViewCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		manageObj.raise_Zoom(ratio);
 	}
 
 	internal static unsafe void CallObjectAdded(DramevanViewerSDK.PDFPageViewCtrlNET* self, char* objectId)
 	{
-		JallaRia.PDFPageViewCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+		JallaRia.PDFPageViewCtrl manageObj = (JallaRia.PDFPageViewCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		// objectId is read as a null-terminated UTF-16 string, so the native side must end it with
 		// a zero char.
-		String oid = new String(objectId);
-
-		manageObj.raise_ObjectAdded(oid);
+		manageObj.raise_ObjectAdded(new String(objectId));
 	}
 
 	/// <summary>
@@ -81,10 +67,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe bool CallUserAction(DramevanViewerSDK.PDFPageViewCtrlNET* self, DramevanViewerSDK.DramevanActionType type, char* data)
 	{
-		JallaRia.PDFPageViewCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+		JallaRia.PDFPageViewCtrl manageObj = (JallaRia.PDFPageViewCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		int nRet = manageObj.raise_DoAction((JallaRia.DramevanActionType)type, new String(data));
 
@@ -113,10 +96,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe bool CallMouseDownEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, JallaRia.DramevanMouseBtnType btnType, int nFlags, System.Drawing.Point point)
 	{
-		JallaRia.PDFPageViewCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+		JallaRia.PDFPageViewCtrl manageObj = (JallaRia.PDFPageViewCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		int nRet = manageObj.raise_MouseDownC(btnType, nFlags, point);
 
@@ -138,10 +118,7 @@ internal partial class Module1
 
 	internal static unsafe bool CallMouseUpEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, JallaRia.DramevanMouseBtnType btnType, int nFlags, System.Drawing.Point point)
 	{
-		JallaRia.PDFPageViewCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+		JallaRia.PDFPageViewCtrl manageObj = (JallaRia.PDFPageViewCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		int nRet = manageObj.raise_MouseUpC(btnType, nFlags, point);
 
@@ -163,10 +140,7 @@ internal partial class Module1
 
 	internal static unsafe bool CallDoubleClickEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, JallaRia.DramevanMouseBtnType btnType, int nFlags, System.Drawing.Point point)
 	{
-		JallaRia.PDFPageViewCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+		JallaRia.PDFPageViewCtrl manageObj = (JallaRia.PDFPageViewCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		int nRet = manageObj.raise_DoubleClickC(btnType, nFlags, point);
 
@@ -188,10 +162,7 @@ internal partial class Module1
 
 	internal static unsafe bool CallMouseMoveEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, int nFlags, System.Drawing.Point point)
 	{
-		JallaRia.PDFPageViewCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+		JallaRia.PDFPageViewCtrl manageObj = (JallaRia.PDFPageViewCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		int nRet = manageObj.raise_MouseMoveC(nFlags, point);
 
@@ -213,10 +184,7 @@ internal partial class Module1
 
 	internal static unsafe bool CallContextMenuEvent(DramevanViewerSDK.PDFPageViewCtrlNET* self, System.Drawing.Point point)
 	{
-		JallaRia.PDFPageViewCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+		JallaRia.PDFPageViewCtrl manageObj = (JallaRia.PDFPageViewCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		int nRet = manageObj.raise_ContextMenuC(point);
 
@@ -238,20 +206,14 @@ internal partial class Module1
 
 	internal static unsafe void CallDefaultObjectPropertyChange(DramevanViewerSDK.PDFPageViewCtrlNET* self, DramevanViewerSDK.PDFPageViewCtrl.SelectMode _type)
 	{
-		JallaRia.PDFPageViewCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+		JallaRia.PDFPageViewCtrl manageObj = (JallaRia.PDFPageViewCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		manageObj.raise_DefaultObjectPropertyChanged((JallaRia.DramevanSelectMode)_type);
 	}
 
 	internal static unsafe void CallDragDropFiles(DramevanViewerSDK.PDFPageViewCtrlNET* self, CStringArray* files)
 	{
-		JallaRia.PDFPageViewCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFPageViewCtrl)gch.Target;
+		JallaRia.PDFPageViewCtrl manageObj = (JallaRia.PDFPageViewCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		// The size is read once, so an empty array gives an empty managed array and the handler is
 		// still raised.
@@ -330,31 +292,22 @@ internal partial class Module1
 
 	internal static unsafe void CallThumbnailDocumentOpenedEvent(DramevanViewerSDK.PDFThumbnailCtrlNET* self, DramevanViewerSDK.PDFCtrlDocument* doc)
 	{
-		JallaRia.PDFThumbnailCtrl manageObj;
 		// The same handle rule applies here, but the target must be a PDFThumbnailCtrl.
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFThumbnailCtrl)gch.Target;
+		JallaRia.PDFThumbnailCtrl manageObj = (JallaRia.PDFThumbnailCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		manageObj.raise_DocumentOpened((int)doc);
 	}
 
 	internal static unsafe void CallThumbnailPageTurnedEvent(DramevanViewerSDK.PDFThumbnailCtrlNET* self, int pageNo)
 	{
-		JallaRia.PDFThumbnailCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFThumbnailCtrl)gch.Target;
+		JallaRia.PDFThumbnailCtrl manageObj = (JallaRia.PDFThumbnailCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		manageObj.raise_PageTurned(pageNo);
 	}
 
 	internal static unsafe void CallThumbnailDragDropFiles(DramevanViewerSDK.PDFThumbnailCtrlNET* self, CStringArray* files)
 	{
-		JallaRia.PDFThumbnailCtrl manageObj;
-		IntPtr h = new IntPtr(self->m_pMgrPtr);
-		GCHandle gch = GCHandle.FromIntPtr(h);
-		manageObj = (JallaRia.PDFThumbnailCtrl)gch.Target;
+		JallaRia.PDFThumbnailCtrl manageObj = (JallaRia.PDFThumbnailCtrl)GCHandle.FromIntPtr(new IntPtr(self->m_pMgrPtr)).Target;
 
 		int len = files->m_nSize;
 		String[] stringArray = new String[len];
