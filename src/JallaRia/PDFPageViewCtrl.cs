@@ -249,8 +249,8 @@ namespace JallaRia
 			// unchanged.
 			set
 			{
-				if ((int)value >= (int)DramevanViewMode.AVM_CUSTOM && 
-					(int)value <= (int)DramevanViewMode.AVM_FITHEIGHT)
+				if (value >= DramevanViewMode.AVM_CUSTOM && 
+					value <= DramevanViewMode.AVM_FITHEIGHT)
 					PDFPageViewCtrl_SetViewMode(  m_ctrl, (uint)value, true ); 
 			}
         }
@@ -262,8 +262,8 @@ namespace JallaRia
 			{
             	// Values outside the range from APL_SINGLE to APL_TWOUP_CONTINUOUS are dropped
             	// silently.
-            	if ((int)value >= (int)DramevanPageLayout.APL_SINGLE && 
-					(int)value <= (int)DramevanPageLayout.APL_TWOUP_CONTINUOUS)
+            	if (value >= DramevanPageLayout.APL_SINGLE && 
+					value <= DramevanPageLayout.APL_TWOUP_CONTINUOUS)
                 	PDFPageViewCtrl_SetPageLayout(  m_ctrl, (uint)value );
 			}
         }
@@ -600,9 +600,8 @@ namespace JallaRia
         /// </summary>
         private void ReleaseComponents() 
         {
-            System.ComponentModel.Container container = this.components;
-            if (container != null)
-                ((System.IDisposable) container).Dispose();
+            if (this.components != null)
+                this.components.Dispose();
         }
 
         private DramevanViewerSDK.PDFPageViewCtrlNET* m_ctrl;

@@ -63,18 +63,18 @@ namespace JallaRia
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
-		protected override void Dispose(bool e)
+		protected override void Dispose(bool disposing)
 		{
 			// On an explicit Dispose the designer container is released first. The finally block
 			// makes sure base.Dispose still runs if that throws. On the finalizer path only the
 			// base class is disposed.
-			if(e)
+			if(disposing)
 			{
 				try
 				{
 					if(components != null)
 					{
-						(components).Dispose();
+						components.Dispose();
 					}
 				}
 				finally { base.Dispose(true); }
